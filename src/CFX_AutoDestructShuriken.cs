@@ -14,6 +14,7 @@ public class CFX_AutoDestructShuriken : MonoBehaviour
 
     void Toggle()
     {
+        StartCoroutine(CheckIfAlive());
     }
 
     IEnumerator CheckIfAlive()
