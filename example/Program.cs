@@ -21,20 +21,22 @@ public static class Program
 		while ((line = Console.ReadLine()) != null)
 		{
 			if (line.Trim().Length == 0) continue;
-			try { Do(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
+			try { Do(line); }
 			catch (Exception e) { Console.WriteLine("can't do '" + line.Trim() + "': " + (e is TargetInvocationException ? e.InnerException : e).Message); }
 			if (Engine.Step(FrameSeconds)) Engine.Step(FrameSeconds);
 		}
 	}
 
-	static void Do(string[] words)
+	/// <summary>Carries out one typed action; the frame after it is the caller's.</summary>
+	public static void Do(string line)
 	{
+		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		var args = words.Skip(1).ToArray();
 		switch (words[0])
 		{
 			case "back": Input.held.Add(KeyCode.Escape); break;
 			case "wait":
-				for (int i = (int)Math.Round(Number(args[0]) / FrameSeconds); i > 1; i--) Engine.Step(FrameSeconds);
+				for (int i = (int)Math.Round(Number(args[0]) / FrameSeconds); i > 0; i--) Engine.Step(FrameSeconds);
 				break;
 			case "touch":
 				Input.touches = new[] { new Touch { position = new Vector2(Number(args[0]), Number(args[1])), phase = Enum.Parse<TouchPhase>(args[2], true) } };

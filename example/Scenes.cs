@@ -15,7 +15,6 @@ public static class Scenes
 		Engine.SceneBuilder = Build;
 		Application.LoadLevel(n);
 		Engine.Step(0);
-		Engine.Step(0);
 	}
 
 	public static string Build(int n)

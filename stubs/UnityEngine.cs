@@ -50,9 +50,11 @@ namespace UnityEngine
 		}
 
 		/// <summary>One frame: Start where due, FixedUpdate, Update, due Invokes and coroutines, then a requested
-		/// scene load. True when it loaded a scene, whose Start comes with the next frame.</summary>
+		/// scene load. True when it loaded a scene, whose Start comes with the next frame. A load that the host
+		/// asked for between frames is done first, as at the end of the frame in which its button was pressed.</summary>
 		public static bool Step(float seconds = 0.02f)
 		{
+			if (pendingLevel is int asked) Load(asked);
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			foreach (var b in Running())
