@@ -37,20 +37,34 @@ public class GarageTests
 		Assert.True(!Play.Shown("ChapterLocks0") && Play.Shown("ModeLocks0") && !Play.Shown("ModeLocks1"));
 	}
 
-	[Theory]
-	[InlineData(500, 0, 1)]
-	[InlineData(499, 499, 0)]
-	public void BuyingTakesThePriceOnlyWhenTheCoinsReach(int coins, int left, int owned)
+	[Fact]
+	public void ExactlyEnoughCoinsBuyEachVehicle()
 	{
-		Play.Open(1, ("MoneyCount", coins));
+		Play.Open(1);
+		var garage = Play.Find<VehicleSelection>();
+		for (int n = 1; n < 11; n++)
+		{
+			PlayerPrefs.SetInt("MoneyCount", garage.VehiclePrice[n]);
+			Play.Do("NextVehicle");
+			Play.Do("BuyVehicle");
+			Assert.Equal((0, 1), (PlayerPrefs.GetInt("MoneyCount"), PlayerPrefs.GetInt($"IsVehicle{n + 1}Bought?")));
+			Play.Do("NextVehicle");
+			Play.Do("PreviousVehicle");
+			Assert.True(Play.Shown("SelectBtn") && !Play.Shown("BuyBtn"));
+		}
+		Assert.Equal(10, Engine.Output.Count(line => line == "AudioSource audio plays BuySound"));
+	}
+
+	[Fact]
+	public void TooFewCoinsBuyNothing()
+	{
+		Play.Open(1, ("MoneyCount", 499));
 		Play.Do("NextVehicle");
 		Play.Do("NextVehicle");
 		Play.Do("BuyVehicle");
-		Assert.Equal(left, PlayerPrefs.GetInt("MoneyCount"));
-		Assert.Equal(owned, PlayerPrefs.GetInt("IsVehicle3Bought?"));
-		Assert.Equal(owned == 1, Play.Wrote("AudioSource audio plays BuySound"));
-		Assert.Equal(owned == 0, Play.Shown("NotEnoughMoney") && !Play.Shown("MenuPanel"));
-		Assert.Equal(owned == 1, Play.Shown("SelectBtn"));
+		Assert.Equal((499, 0), (PlayerPrefs.GetInt("MoneyCount"), PlayerPrefs.GetInt("IsVehicle3Bought?")));
+		Assert.True(Play.Shown("NotEnoughMoney") && !Play.Shown("MenuPanel") && Play.Shown("BuyBtn"));
+		Assert.False(Play.Wrote("AudioSource audio plays BuySound"));
 	}
 
 	[Fact]
