@@ -55,8 +55,7 @@ namespace UnityEngine
 		public static bool Step(float seconds = 0.02f)
 		{
 			if (pendingLevel is int asked) Load(asked);
-			Time.deltaTime = seconds * Time.timeScale;
-			Time.time += Time.deltaTime;
+			Time.time += seconds * Time.timeScale;
 			foreach (var b in Running())
 				if (!b.started) { b.started = true; b.Call("Start"); }
 			foreach (var b in Running()) b.Call("FixedUpdate");
@@ -245,7 +244,6 @@ namespace UnityEngine
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static float Distance(Vector3 a, Vector3 b) =>
 			(float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z));
-		public override string ToString() => $"({x}, {y}, {z})";
 	}
 
 	public struct Rect
@@ -294,7 +292,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, deltaTime, timeScale = 1;
+		public static float time, timeScale = 1;
 	}
 
 	public static class Application
@@ -306,7 +304,7 @@ namespace UnityEngine
 	}
 
 	public enum KeyCode { Escape }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
