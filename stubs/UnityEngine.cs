@@ -8,7 +8,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -122,7 +121,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj)
 		{
 			if (IsNull(obj)) return;
-			if (obj is Component c) { if (c.gameObject.activeSelf) c.gameObject.SetComponentActive(c, false); c.gameObject.components.Remove(c); c.destroyed = true; return; }
 			var go = (GameObject)obj;
 			if (go.activeSelf) foreach (var comp in go.components.ToArray()) go.SetComponentActive(comp, false);
 			foreach (var comp in go.components) { comp.destroyed = true; if (comp is MonoBehaviour b) Engine.Drop(b); }
@@ -130,7 +128,7 @@ namespace UnityEngine
 			Engine.Objects.Remove(go);
 		}
 
-		public static void DontDestroyOnLoad(Object obj) => ((obj as Component)?.gameObject ?? (GameObject)obj).kept = true;
+		public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
 
 		public static T[] FindObjectsOfType<T>() =>
 			Engine.Objects.Where(go => go.activeSelf).SelectMany(go => go.components.OfType<T>()).ToArray();
