@@ -131,11 +131,10 @@ public class LevelTests
 	public void TheNextChapterAndModeOpenAtTheirThresholds(int chapter, int mode, int level, string chapterKey, string modeKey)
 	{
 		Play.Open(3, ("ChapterNo", chapter), ("ModeNo", mode), ("LevelNo", level), ("NoOfLevelsUnlocked" + chapter, level));
-		var before = new[] { "ChapterSelection2", "ChapterSelection3", "ChapterSelection4", "ModeSelection2", "ModeSelection3", "ModeSelection4" }
-			.Where(PlayerPrefs.HasKey).ToArray();
+		var keys = new[] { "ChapterSelection2", "ChapterSelection3", "ChapterSelection4", "ModeSelection2", "ModeSelection3", "ModeSelection4" };
+		var before = keys.Where(PlayerPrefs.HasKey).ToArray();
 		Play.Do("hit Finish");
-		var opened = new[] { "ChapterSelection2", "ChapterSelection3", "ChapterSelection4", "ModeSelection2", "ModeSelection3", "ModeSelection4" }
-			.Where(key => PlayerPrefs.GetInt(key) == 1).Except(before);
+		var opened = keys.Where(key => PlayerPrefs.GetInt(key) == 1).Except(before);
 		Assert.Equal(new[] { chapterKey, modeKey }.Where(k => k != null), opened);
 	}
 
