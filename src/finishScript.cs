@@ -125,7 +125,7 @@ public class finishScript : MonoBehaviour {
 
 			case 4:
 				if(noOfLevelsUnlocked>=5){
-					PlayerPrefs.SetInt("ChapterSelection"+(PlayerPrefs.GetInt("ModeNo",1)+1),1);
+					PlayerPrefs.SetInt("ModeSelection"+(PlayerPrefs.GetInt("ModeNo",1)+1),1);
 				}
 				break;
 			

@@ -127,11 +127,12 @@ public class LevelTests
 	[InlineData(1, 1, 9, "ChapterSelection2", "ModeSelection2")]
 	[InlineData(2, 2, 9, "ChapterSelection3", "ModeSelection3")]
 	[InlineData(3, 3, 4, "ChapterSelection4", null)]
+	[InlineData(3, 4, 4, "ChapterSelection4", "ModeSelection5")]
 	[InlineData(1, 1, 8, null, null)]
 	public void TheNextChapterAndModeOpenAtTheirThresholds(int chapter, int mode, int level, string chapterKey, string modeKey)
 	{
 		Play.Open(3, ("ChapterNo", chapter), ("ModeNo", mode), ("LevelNo", level), ("NoOfLevelsUnlocked" + chapter, level));
-		var keys = new[] { "ChapterSelection2", "ChapterSelection3", "ChapterSelection4", "ModeSelection2", "ModeSelection3", "ModeSelection4" };
+		var keys = new[] { "ChapterSelection2", "ChapterSelection3", "ChapterSelection4", "ModeSelection2", "ModeSelection3", "ModeSelection4", "ModeSelection5" };
 		var before = keys.Where(PlayerPrefs.HasKey).ToArray();
 		Play.Do("hit Finish");
 		var opened = keys.Where(key => PlayerPrefs.GetInt(key) == 1).Except(before);
