@@ -84,7 +84,7 @@ public class InterstitialAd : MonoBehaviour {
 
 	void Update()
 	{
-		// The balance is re-read every frame, so coins added by AdCallbackhanler show without an
+		// The balance is re-read every frame, so coins added by AdCallbackHandler show without an
 		// explicit refresh.
 		Coins.text = string.Empty+PlayerPrefs.GetInt("MoneyCount",0);
 	}
@@ -142,7 +142,7 @@ public class InterstitialAd : MonoBehaviour {
 	public void ShowUnityAd(string zone = "rewardedVideo")
 	{
 		ShowOptions options = new ShowOptions ();
-		options.resultCallback = AdCallbackhanler;
+		options.resultCallback = AdCallbackHandler;
 
 		// If the zone is not ready or Unity Ads is not initialized, nothing is shown and no coins
 		// are granted.
@@ -152,7 +152,7 @@ public class InterstitialAd : MonoBehaviour {
 		}
 	}
 
-	void AdCallbackhanler(ShowResult optionsResult)
+	void AdCallbackHandler(ShowResult optionsResult)
 	{
 		switch (optionsResult) {
 		case ShowResult.Finished:

@@ -555,7 +555,7 @@ public class VehicleSelection : MonoBehaviour {
 	/// </summary>
 	public void ShowUnityAd(string zone = "rewardedVideo") {
 		ShowOptions options = new ShowOptions();
-		options.resultCallback = AdCallbackhanler;
+		options.resultCallback = AdCallbackHandler;
 		
 		if (Advertisement.IsReady (zone)) {
 			if (Advertisement.isInitialized) {
@@ -564,7 +564,7 @@ public class VehicleSelection : MonoBehaviour {
 			}
 		}
 	}
-	void AdCallbackhanler(ShowResult optionsResult) {
+	void AdCallbackHandler(ShowResult optionsResult) {
 		switch (optionsResult) {
 		case ShowResult.Finished:
 			// Only a Finished result adds 200 coins. Skipped and Failed give nothing.
