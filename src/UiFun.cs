@@ -21,10 +21,9 @@ public class UiFun : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        int ModeNo;
         // Defaults to mode 1. Any value other than 1–3 leaves the scene's lighting, sky and
         // shaders untouched. skies needs three entries.
-        ModeNo = PlayerPrefs.GetInt("ModeNo", 1);
+        int ModeNo = PlayerPrefs.GetInt("ModeNo", 1);
         switch (ModeNo)
         {
             case 1:
@@ -103,8 +102,7 @@ public class UiFun : MonoBehaviour
                 break;
         }
 
-        int ChapterNo;
-        ChapterNo = PlayerPrefs.GetInt("ChapterNo", 1);
+        int ChapterNo = PlayerPrefs.GetInt("ChapterNo", 1);
         switch (ChapterNo)
         {
 // Chapter No 1
@@ -118,10 +116,8 @@ public class UiFun : MonoBehaviour
         }
 
 
-        int musicCheck;
-
         // 0, the default, means sound on. Any other stored value mutes all audio.
-        musicCheck = PlayerPrefs.GetInt("music", 0);
+        int musicCheck = PlayerPrefs.GetInt("music", 0);
 
         if (musicCheck == 0)
         {
@@ -132,22 +128,20 @@ public class UiFun : MonoBehaviour
             AudioListener.volume = 0;
         }
 
-        int StreeingChecked;
-
         // 0 means neither accelerometer nor wheel, 1 means accelerometer and 2 means wheel. Other
         // values leave the RCC settings as they were.
-        StreeingChecked = PlayerPrefs.GetInt("steering", 0);
-        if (StreeingChecked == 0)
+        int SteeringChecked = PlayerPrefs.GetInt("steering", 0);
+        if (SteeringChecked == 0)
         {
             RCC_Settings.Instance.useAccelerometerForSteering = false;
             RCC_Settings.Instance.useSteeringWheelForSteering = false;
         }
-        if (StreeingChecked == 1)
+        if (SteeringChecked == 1)
         {
             RCC_Settings.Instance.useAccelerometerForSteering = true;
             RCC_Settings.Instance.useSteeringWheelForSteering = false;
         }
-        if (StreeingChecked == 2)
+        if (SteeringChecked == 2)
         {
             RCC_Settings.Instance.useAccelerometerForSteering = false;
             RCC_Settings.Instance.useSteeringWheelForSteering = true;
@@ -162,9 +156,7 @@ public class UiFun : MonoBehaviour
     void ThunderSoundPlay()
     {
         ThunderEffect.Play();
-        float MyTime;
-        MyTime = UnityEngine.Random.Range(3f, 5f);
-        Invoke("ThunderSoundPlay", MyTime);
+        Invoke("ThunderSoundPlay", UnityEngine.Random.Range(3f, 5f));
     }
     /// <summary>
     /// Schedules the next flash in 2–4 s before lighting this one. The light goes out after 0.2–0.5
@@ -172,14 +164,10 @@ public class UiFun : MonoBehaviour
     /// </summary>
     void ThunderLightining()
     {
-        float Rate;
-        Rate = UnityEngine.Random.Range(2f, 4f);
-        Invoke("ThunderLightining", Rate);
+        Invoke("ThunderLightining", UnityEngine.Random.Range(2f, 4f));
         // here thunder light code goes 
         DirectionalLights[2].SetActive(true);
-        float Time;
-        Time = UnityEngine.Random.Range(0.2f, 0.5f);
-        Invoke("RemoveLight", Time);
+        Invoke("RemoveLight", UnityEngine.Random.Range(0.2f, 0.5f));
 
     }
     void RemoveLight()
@@ -202,9 +190,7 @@ public class UiFun : MonoBehaviour
     }
     void ShowAds()
     {
-        int PackageChecked;
-        PackageChecked = PlayerPrefs.GetInt("NoAds", 0);
-        if (PackageChecked == 1)
+        if (PlayerPrefs.GetInt("NoAds", 0) == 1)
         {
             AdmobAd.Instance().ShowInterstitialAd();
             AdmobAd.Instance().LoadInterstitialAd(true);
