@@ -22,18 +22,18 @@ public class BoxChecker : MonoBehaviour {
             // Counts colliders, not objects, so a box with two colliders counts twice; radius is 2
             // units around location.
             Collider[] colliders = Physics.OverlapSphere(location.position, 2);
-            int test = 0;
+            int boxCount = 0;
 
             foreach (Collider col in colliders)
             {
                 if (col.gameObject.tag == "box")
                 {
-                    test++;
+                    boxCount++;
                 }
             }
 
             //makes sure the number of boxes inside the circle matches NumObjsPlaced
-            if (test != NumObjsPlaced)
+            if (boxCount != NumObjsPlaced)
             {
                 if(!finishScript.LevelDone)
                     gameOver.GameIsOver = true;
