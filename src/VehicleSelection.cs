@@ -57,9 +57,9 @@ public class VehicleSelection : MonoBehaviour {
 		}
 		int MutePrefs = PlayerPrefs.GetInt ("music", 0);
 		if (MutePrefs == 0) {
-			AudioListener.volume = (float)1;
+			AudioListener.volume = 1;
 		} else {
-			AudioListener.volume = (float)0;
+			AudioListener.volume = 0;
 		}
 		Money = PlayerPrefs.GetInt ("MoneyCount", 0);
 		MoneyTxt.text = "$"+Money;
