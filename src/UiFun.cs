@@ -165,7 +165,6 @@ public class UiFun : MonoBehaviour
     void ThunderLightining()
     {
         Invoke("ThunderLightining", UnityEngine.Random.Range(2f, 4f));
-        // here thunder light code goes 
         DirectionalLights[2].SetActive(true);
         Invoke("RemoveLight", UnityEngine.Random.Range(0.2f, 0.5f));
 
